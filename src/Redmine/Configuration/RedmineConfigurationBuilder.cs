@@ -35,6 +35,17 @@ namespace RedmineToolBar.Redmine.Configuration
             return true;
         }
 
+        // The active workbook's configuration sheet, added when the workbook has none.
+        private Microsoft.Office.Tools.Excel.Worksheet GetConfigWorksheet()
+        {
+            if (!ConfigurationSheetExist())
+            {
+                Excel.Worksheet sheet = Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets.Add();
+                sheet.Name = this.Configuration.REDMINE_SHEET_NAME;
+            }
+            return Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[this.Configuration.REDMINE_SHEET_NAME]);
+        }
+
         public RedmineToolBar.Redmine.Configuration.RedmineConfiguration GetRedmineCongfiguration()
         {
             return Load();
