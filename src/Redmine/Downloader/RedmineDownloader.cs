@@ -48,14 +48,23 @@ namespace RedmineToolBar.Redmine.Downloader
 
     private T ExecuteQuery<T>()
     {
-      string json = DownloadRedmineJson(Config.Url + string.Format(QUERY, Config.QueryId), Config.User, Config.Pwd, "issues");
+      string json = null;
+      try
+      {
+        json = DownloadRedmineJson(Config.Url + string.Format(QUERY, Config.QueryId), Config.User, Config.Pwd, "issues");
+      }
+      catch (WebException) when (Config.QueryProjectId != "")
+      {
+        // Redmine answers 404 here for a query that belongs to a project.
+      }
       // The project-scoped URL is tried only when a project id is configured and the first
-      // download returned null.
+      // download failed.
       if (Config.QueryProjectId != "" && json == null)
       {
         json = DownloadRedmineJson(Config.Url + string.Format(QUERY_SINGLE_PRJ, Config.QueryId, Config.QueryProjectId), Config.User, Config.Pwd, "issues");
       }
-      return JsonConvert.DeserializeObject<T>(json);
+      // Null values are skipped, so a null estimate leaves 0.
+      return JsonConvert.DeserializeObject<T>(json, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
     }
 
     public void UpdateSheet(Microsoft.Office.Tools.Excel.Worksheet worksheet)
