@@ -1,12 +1,14 @@
-// Stand-in for Excel as the add-in's host program, not Excel itself: a window for a new workbook that
-// loads the add-in named on the command line, shows its ribbon as Windows Forms controls and each
-// worksheet's cells in a grid, a tab per sheet.
+// Stand-in for Excel as the add-in's host program, not Excel itself: a window for a new workbook (or
+// the workbook file named second on the command line) that loads the add-in named first, shows its
+// ribbon as Windows Forms controls and each worksheet's cells in a grid, a tab per sheet.
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Microsoft.Office.Tools;
 using Microsoft.Office.Tools.Ribbon;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -24,9 +26,34 @@ namespace ExcelStandIn
         public static void Main(string[] args)
         {
             var application = new Excel.Application();
-            var ribbons = LoadAddIn(Assembly.LoadFrom(Path.GetFullPath(args[0])), application);
-            System.Windows.Forms.Application.Run(new Host(application, ribbons));
+            string book = args.Length > 1 ? Path.GetFullPath(args[1]) : null;
+            if (File.Exists(book))
+                Open(application.ActiveWorkbook, book);
+            var window = new Host(application, LoadAddIn(Assembly.LoadFrom(Path.GetFullPath(args[0])), application));
+            if (book != null)
+                window.FormClosed += (sender, e) => Save(application.ActiveWorkbook, book);
+            System.Windows.Forms.Application.Run(window);
         }
+
+        // The workbook file, cells as XML, is opened at start and saved when the window closes.
+        private static void Open(Excel.Workbook workbook, string path)
+        {
+            foreach (var element in XElement.Load(path).Elements())
+            {
+                string name = (string)element.Attribute("name");
+                var sheet = workbook.Worksheets.FirstOrDefault(s => s.Name == name) ?? workbook.Worksheets.Add();
+                sheet.Name = name;
+                foreach (var cell in element.Elements())
+                    sheet.Values[((int)cell.Attribute("row"), (int)cell.Attribute("column"))] = Convert.ChangeType(
+                        cell.Value, (TypeCode)Enum.Parse(typeof(TypeCode), (string)cell.Attribute("type")), CultureInfo.InvariantCulture);
+            }
+        }
+
+        private static void Save(Excel.Workbook workbook, string path) =>
+            new XElement("workbook", workbook.Worksheets.Select(sheet => new XElement("sheet", new XAttribute("name", sheet.Name),
+                sheet.Values.Where(cell => cell.Value != null).Select(cell => new XElement("cell",
+                    new XAttribute("row", cell.Key.row), new XAttribute("column", cell.Key.column),
+                    new XAttribute("type", Type.GetTypeCode(cell.Value.GetType())), cell.Value))))).Save(path);
 
         // Creates the add-in and its ribbons and raises Startup, as Excel and VSTO do when Excel starts.
         public static RibbonBase[] LoadAddIn(Assembly addIn, Excel.Application application)
