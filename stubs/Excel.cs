@@ -51,7 +51,7 @@ namespace Microsoft.Office.Interop.Excel
         public string Name { get; set; }
 
         // Cell values by row and column, both counted from 1.
-        public Dictionary<(int row, int column), object> Values { get; } = new Dictionary<(int row, int column), object>();
+        internal Dictionary<(int row, int column), object> Values { get; } = new Dictionary<(int row, int column), object>();
 
         public Range Range => new Range(this, 1, 1, 1048576, 16384);
     }
