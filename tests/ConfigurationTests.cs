@@ -10,7 +10,8 @@ namespace RedmineToolBar.Tests
         [Fact]
         public void ConfigureKeepsQueryAndIsReadBack()
         {
-            StartTests.Start(new Excel.Application());
+            var application = new Excel.Application();
+            StartTests.Start(application);
             var first = new RedmineConfigurationBuilder();
             first.GetRedmineCongfiguration();
             first.SetQuery("7", "Open bugs", "3").Save();
@@ -24,6 +25,7 @@ namespace RedmineToolBar.Tests
             Assert.Equal("http://redmine.test", config.Url);
             Assert.Equal("jsmith", config.User);
             Assert.Equal("secret", config.Pwd);
+            Assert.DoesNotContain("secret", (string)application.ActiveWorkbook.Worksheets["RedmineConfiguration"].Range["A3"].Value2);
             Assert.Equal("7", config.QueryId);
             Assert.Equal("Open bugs", config.QueryName);
             Assert.Equal("3", config.QueryProjectId);

@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using Microsoft.Office.Interop.Excel;
 using Excel = Microsoft.Office.Interop.Excel;
 using RedmineToolBar.Utility;
@@ -85,8 +87,8 @@ namespace RedmineToolBar.Redmine.Configuration
         {
             try
             {
-                // Write all fields
-                ConfigWorksheet.Range[this.Configuration.PWD_RANGE].Value2 = this.Configuration.Pwd;
+                // Write all fields; the password only as encrypted for the current user
+                ConfigWorksheet.Range[this.Configuration.PWD_RANGE].Value2 = ProtectPwd(this.Configuration.Pwd);
                 ConfigWorksheet.Range[this.Configuration.URL_RANGE].Value2 = this.Configuration.Url;
                 ConfigWorksheet.Range[this.Configuration.USER_RANGE].Value2 = this.Configuration.User;
                 ConfigWorksheet.Range[this.Configuration.QUERY_ID_RANGE].Value2 = this.Configuration.QueryId;
@@ -99,13 +101,32 @@ namespace RedmineToolBar.Redmine.Configuration
             {
 
             }
-        }       
+        }
+
+        private static string ProtectPwd(string pwd)
+        {
+            return pwd == null ? null : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(pwd), null, DataProtectionScope.CurrentUser));
+        }
+
+        private static string UnprotectPwd(string stored)
+        {
+            try
+            {
+                return stored == null ? null : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(stored), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception e) when (e is FormatException || e is CryptographicException)
+            {
+                // A password saved before it was encrypted, or by another user, is read as it stands.
+                return stored;
+            }
+        }
+
         private RedmineToolBar.Redmine.Configuration.RedmineConfiguration Load()
         {
             try
             {
                 // Read all fields
-                this.Configuration.Pwd = ConfigWorksheet.Range[this.Configuration.PWD_RANGE].Value2;
+                this.Configuration.Pwd = UnprotectPwd(ConfigWorksheet.Range[this.Configuration.PWD_RANGE].Value2);
                 this.Configuration.Url = ConfigWorksheet.Range[this.Configuration.URL_RANGE].Value2;
                 this.Configuration.User = ConfigWorksheet.Range[this.Configuration.USER_RANGE].Value2;
 
