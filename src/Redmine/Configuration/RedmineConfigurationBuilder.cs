@@ -99,7 +99,7 @@ namespace RedmineToolBar.Redmine.Configuration
             }
             catch (Exception e)
             {
-
+                throw;
             }
         }
 
