@@ -32,8 +32,7 @@ namespace RedmineToolBar.Utility
                         ribbon.separator1.Visible = false;
                     }
                     break;
-                // Query and last-update labels are not touched here; they keep their text and
-                // visibility from any earlier state.
+                // No query is in use here, so the query and last-update labels are hidden.
                 case RibbonStatus.CONFIGURED:
                     {
                         ribbon.btnConfig.Enabled = true;
@@ -49,6 +48,8 @@ namespace RedmineToolBar.Utility
                         // No space after the colon, unlike the other server label.
                         ribbon.lblServer.Label = "server:" + config.Url;
                         ribbon.lblServer.Visible = true;
+                        ribbon.lblQuery.Visible = false;
+                        ribbon.lblLastUpdate.Visible = false;
                         ribbon.separator1.Visible = true;
                     }
                     break;
