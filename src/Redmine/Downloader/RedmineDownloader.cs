@@ -119,9 +119,12 @@ namespace RedmineToolBar.Redmine.Downloader
     /// </summary>
     private List<JToken> DownloadRedmineElements(string address, string user, string pass, string baseToken)
     {
-      var client = new WebClient();
-      client.Credentials = new NetworkCredential(user, pass);
-      string downloadString = client.DownloadString(address);
+      string downloadString;
+      using (var client = new WebClient())
+      {
+        client.Credentials = new NetworkCredential(user, pass);
+        downloadString = client.DownloadString(address);
+      }
       dynamic obj = JsonConvert.DeserializeObject(downloadString);
       JToken token = obj[baseToken];
       List<JToken> downloaded = token.ToList();
@@ -133,10 +136,12 @@ namespace RedmineToolBar.Redmine.Downloader
     /// </summary>
     private string DownloadRedmineJson(string address, string user, string pass, string baseToken)
     {
-      var client = new WebClient();
-      client.Credentials = new NetworkCredential(user, pass);
-      string downloadString = client.DownloadString(address);
-      return downloadString;
+      using (var client = new WebClient())
+      {
+        client.Credentials = new NetworkCredential(user, pass);
+        string downloadString = client.DownloadString(address);
+        return downloadString;
+      }
     }
 
     /// <summary>
