@@ -13,7 +13,7 @@ namespace RedmineToolBar.Redmine.Downloader
 {
   public class RedmineDownloader
   {
-    private const string ELDAZA_QUERY = "/queries.json";
+    private const string QUERIES = "/queries.json";
     /// <summary>
     /// The large limit asks for every issue of the query in one response instead of paging.
     /// </summary>
@@ -30,7 +30,7 @@ namespace RedmineToolBar.Redmine.Downloader
     public List<RedmineQuery> GetRedmineQuery()
     {
       List<RedmineQuery> queries = new List<RedmineQuery>();
-      List<JToken> jList = DownloadRedmineElements(Config.Url + ELDAZA_QUERY, Config.User, Config.Pwd, "queries");
+      List<JToken> jList = DownloadRedmineElements(Config.Url + QUERIES, Config.User, Config.Pwd, "queries");
       foreach (var jToken in jList)
       {
 
