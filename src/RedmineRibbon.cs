@@ -16,7 +16,7 @@ namespace RedmineToolBar
         private void btnConfig_Click(object sender, RibbonControlEventArgs e)
         {
             var builder = new RedmineConfigurationBuilder();
-            var config = builder.GetRedmineCongfiguration();
+            var config = builder.GetRedmineConfiguration();
             using (var form = new ConfigurationForm(config.Url, config.User, config.Pwd))
             {
                 if (form.ShowDialog() != DialogResult.OK)
@@ -31,7 +31,7 @@ namespace RedmineToolBar
         private void btnSetupQuery_Click(object sender, RibbonControlEventArgs e)
         {
             var builder = new RedmineConfigurationBuilder();
-            var config = builder.GetRedmineCongfiguration();
+            var config = builder.GetRedmineConfiguration();
             List<RedmineQuery> queries;
             try
             {
@@ -57,7 +57,7 @@ namespace RedmineToolBar
         private void btnUpdate_Click(object sender, RibbonControlEventArgs e)
         {
             var builder = new RedmineConfigurationBuilder();
-            builder.GetRedmineCongfiguration();
+            builder.GetRedmineConfiguration();
             try
             {
                 builder.GetDownloader().UpdateSheet(Globals.Factory.GetVstoObject((Excel.Worksheet)Globals.ThisAddIn.Application.ActiveSheet));

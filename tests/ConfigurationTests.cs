@@ -13,15 +13,15 @@ namespace RedmineToolBar.Tests
             var application = new Excel.Application();
             StartTests.Start(application);
             var first = new RedmineConfigurationBuilder();
-            first.GetRedmineCongfiguration();
+            first.GetRedmineConfiguration();
             first.SetQuery("7", "Open bugs", "3").Save();
 
             var lastUpdate = new DateTime(2026, 12, 1, 9, 30, 15);
             var second = new RedmineConfigurationBuilder();
-            second.GetRedmineCongfiguration();
+            second.GetRedmineConfiguration();
             second.SetURL("http://redmine.test").SetUser("jsmith").SetPwd("secret").SetLastUpdate(lastUpdate).Save();
 
-            var config = new RedmineConfigurationBuilder().GetRedmineCongfiguration();
+            var config = new RedmineConfigurationBuilder().GetRedmineConfiguration();
             Assert.Equal("http://redmine.test", config.Url);
             Assert.Equal("jsmith", config.User);
             Assert.Equal("secret", config.Pwd);
@@ -45,7 +45,7 @@ namespace RedmineToolBar.Tests
 
             var builder = new RedmineConfigurationBuilder();
             Assert.False(builder.isWorkbookConnected());
-            Assert.Null(builder.GetRedmineCongfiguration().QueryId);
+            Assert.Null(builder.GetRedmineConfiguration().QueryId);
             Assert.False(ribbon.btnSetupQuery.Enabled);
             Assert.False(ribbon.lblServer.Visible);
         }

@@ -44,7 +44,7 @@ namespace RedmineToolBar.Utility
                         // Reads the stored configuration anew on every call, so the label always
                         // shows the current Url.
                         var builder = new RedmineConfigurationBuilder();
-                        var config = builder.GetRedmineCongfiguration();
+                        var config = builder.GetRedmineConfiguration();
                         // No space after the colon, unlike the other server label.
                         ribbon.lblServer.Label = "server:" + config.Url;
                         ribbon.lblServer.Visible = true;
@@ -62,7 +62,7 @@ namespace RedmineToolBar.Utility
                         ribbon.btnStatus.Label = Resources.btnStatusConnectedLabel;
                         ribbon.btnStatus.Enabled = true;
                         var builder = new RedmineConfigurationBuilder();
-                        var config = builder.GetRedmineCongfiguration();
+                        var config = builder.GetRedmineConfiguration();
                         ribbon.lblServer.Label = "server: " + config.Url;
                         ribbon.lblQuery.Label = "query: " + config.QueryName;
                         // The time is formatted with the current culture's default ToString

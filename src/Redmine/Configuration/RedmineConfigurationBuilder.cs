@@ -48,7 +48,7 @@ namespace RedmineToolBar.Redmine.Configuration
             return Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[this.Configuration.REDMINE_SHEET_NAME]);
         }
 
-        public RedmineToolBar.Redmine.Configuration.RedmineConfiguration GetRedmineCongfiguration()
+        public RedmineToolBar.Redmine.Configuration.RedmineConfiguration GetRedmineConfiguration()
         {
             return Load();
         }
