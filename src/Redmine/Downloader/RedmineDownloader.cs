@@ -127,8 +127,7 @@ namespace RedmineToolBar.Redmine.Downloader
       }
       dynamic obj = JsonConvert.DeserializeObject(downloadString);
       JToken token = obj[baseToken];
-      List<JToken> downloaded = token.ToList();
-      return downloaded;
+      return token.ToList();
     }
 
     /// <summary>
@@ -139,8 +138,7 @@ namespace RedmineToolBar.Redmine.Downloader
       using (var client = new WebClient())
       {
         client.Credentials = new NetworkCredential(user, pass);
-        string downloadString = client.DownloadString(address);
-        return downloadString;
+        return client.DownloadString(address);
       }
     }
 
