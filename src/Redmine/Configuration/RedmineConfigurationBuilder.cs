@@ -3,16 +3,17 @@ using System.Security.Cryptography;
 using System.Text;
 using Microsoft.Office.Interop.Excel;
 using Excel = Microsoft.Office.Interop.Excel;
+using RedmineToolBar.Redmine.Downloader;
 using RedmineToolBar.Utility;
 
 namespace RedmineToolBar.Redmine.Configuration
 {
     // Redmine Configuration class that model the configuration tab as an object
-    public partial class RedmineConfigurationBuilder : RedmineToolBar.Redmine.Configuration.IRedmineConfiguration
+    public partial class RedmineConfigurationBuilder : IRedmineConfiguration
     {
         private Microsoft.Office.Tools.Excel.Worksheet ConfigWorksheet { get; set; }
         
-        private RedmineToolBar.Redmine.Configuration.RedmineConfiguration Configuration = new RedmineConfiguration();
+        private RedmineConfiguration Configuration = new RedmineConfiguration();
 
         public RedmineConfigurationBuilder()
         {
@@ -48,37 +49,37 @@ namespace RedmineToolBar.Redmine.Configuration
             return Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets[this.Configuration.REDMINE_SHEET_NAME]);
         }
 
-        public RedmineToolBar.Redmine.Configuration.RedmineConfiguration GetRedmineConfiguration()
+        public RedmineConfiguration GetRedmineConfiguration()
         {
             return Load();
         }
 
-        public RedmineToolBar.Redmine.Configuration.IRedmineConfiguration SetUser(string user)
+        public IRedmineConfiguration SetUser(string user)
         {
             this.Configuration.User = user;
             return this;
         }
 
-        public RedmineToolBar.Redmine.Configuration.IRedmineConfiguration SetURL(string URL)
+        public IRedmineConfiguration SetURL(string URL)
         {
             this.Configuration.Url = URL;
             return this;
         }
 
-        public RedmineToolBar.Redmine.Configuration.IRedmineConfiguration SetPwd(string pwd)
+        public IRedmineConfiguration SetPwd(string pwd)
         {
             this.Configuration.Pwd = pwd;
             return this;
         }
 
-        public RedmineToolBar.Redmine.Configuration.IRedmineConfiguration SetQuery(string id, string name, string projectID)
+        public IRedmineConfiguration SetQuery(string id, string name, string projectID)
         {
             this.Configuration.QueryId = id;
             this.Configuration.QueryName = name;
             this.Configuration.QueryProjectId = projectID;
             return this;
         }
-        public void SaveNewConfiguration(RedmineToolBar.Redmine.Configuration.RedmineConfiguration config)
+        public void SaveNewConfiguration(RedmineConfiguration config)
         {
             this.Configuration = config;
             Save();
@@ -121,7 +122,7 @@ namespace RedmineToolBar.Redmine.Configuration
             }
         }
 
-        private RedmineToolBar.Redmine.Configuration.RedmineConfiguration Load()
+        private RedmineConfiguration Load()
         {
             try
             {
@@ -178,9 +179,9 @@ namespace RedmineToolBar.Redmine.Configuration
            
         }
 
-        public RedmineToolBar.Redmine.Downloader.RedmineDownloader GetDownloader()
+        public RedmineDownloader GetDownloader()
         {
-            return new RedmineToolBar.Redmine.Downloader.RedmineDownloader(this.Configuration);
+            return new RedmineDownloader(this.Configuration);
         }
 
         public bool isWorkbookConnected()
@@ -194,7 +195,7 @@ namespace RedmineToolBar.Redmine.Configuration
             return this.Configuration.QueryId != null && this.Configuration.QueryName != null && this.Configuration.QueryProjectId != null;
         }
 
-        public RedmineToolBar.Redmine.Configuration.IRedmineConfiguration SetExcludeDescription(bool value)
+        public IRedmineConfiguration SetExcludeDescription(bool value)
         {
             this.Configuration.ExcludeDescription = value;
             return this;
@@ -224,7 +225,7 @@ namespace RedmineToolBar.Redmine.Configuration
             return true;
         }
 
-        public RedmineToolBar.Redmine.Configuration.IRedmineConfiguration SetLastUpdate(DateTime value)
+        public IRedmineConfiguration SetLastUpdate(DateTime value)
         {
             this.Configuration.LastUpdate = value;
             return this;

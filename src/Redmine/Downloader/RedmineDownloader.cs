@@ -69,7 +69,7 @@ namespace RedmineToolBar.Redmine.Downloader
 
     public void UpdateSheet(Microsoft.Office.Tools.Excel.Worksheet worksheet)
     {
-      var data = ExecuteQuery<RedmineToolBar.Model.RootObject>();
+      var data = ExecuteQuery<RootObject>();
 
       // Each pass addresses a single worksheet row, so Cells indexes below are column offsets from
       // A within that row; for i = 3 the range is "A3:XDF3".
