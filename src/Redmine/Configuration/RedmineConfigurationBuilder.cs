@@ -98,7 +98,7 @@ namespace RedmineToolBar.Redmine.Configuration
                 ConfigWorksheet.Range[this.Configuration.EXCLUDE_DESCRIPTION_RANGE].Value2 = this.Configuration.ExcludeDescription;
                 ConfigWorksheet.Range[this.Configuration.LAST_UPDATE_RANGE].Value2 = this.Configuration.LastUpdate;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 throw;
             }
